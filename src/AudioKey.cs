@@ -1,0 +1,9 @@
+using System;
+using UnityEngine;
+
+[Serializable]
+public class AudioKey
+{
+	public string Key;
+	public AudioClip AudioClip;
+}

@@ -1,0 +1,4 @@
+public static class GameConfig
+{
+    public static int PlayPerInterstitial = 3;
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class HomeController : MonoReference<HomeController>
+{
+    void Start()
+    {
+        
+    }
+}

@@ -1,0 +1,6 @@
+public class MasterCar : Model
+{
+    public int Cost { get; set; }
+
+    public int Gun { get; set; }
+}

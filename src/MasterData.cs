@@ -1,0 +1,8 @@
+using UnityEngine;
+
+public class MasterData : DataService<MasterData>
+{
+    public MasterData()
+    {
+    }
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class MasterStage : Model
+{
+    public int TargetScore { get; set; }
+}

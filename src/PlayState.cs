@@ -1,0 +1,9 @@
+/// <summary>
+/// Three play states; None is zero and so the default value.
+/// </summary>
+public enum PlayState
+{
+    None,
+    Play,
+    End,
+}

@@ -1,0 +1,18 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+namespace UI
+{
+    public class CoinElement : Element
+    {
+        public Text number;
+
+        void Start()
+        {
+            UserData.Instance.OnDataChange<UserInfo>("1", info =>
+            {
+                number.text = Formatter.FormatNumber(info.Coin);
+            }, this);
+        }
+    }
+}

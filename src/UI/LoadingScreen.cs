@@ -1,0 +1,9 @@
+namespace UI
+{
+    public class LoadingScreen : Screen
+    {
+        public override void OnShow(params object[] param)
+        {
+        }
+    }
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Holds one string constant, GamePath, whose value is Game.
+/// </summary>
+public static class UIConfig
+{
+    public const string GamePath = "Game";
+} //class
