@@ -1,0 +1,8 @@
+/// <summary>
+/// Names of the analytics events the game logs.
+/// </summary>
+public enum CommonEventLog
+{
+    Start,
+    Play,
+}
