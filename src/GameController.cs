@@ -13,7 +13,7 @@ public class GameController : GameControllerBase<GameController>
         RateService.Instance.InitLocalize();
         InitUi();
 
-        UI.ButtonExt.OnClickAction = (type) =>
+        ButtonExt.OnClickAction = (type) =>
         {
             AudioManager.Instance.PlaySound("Click");
         };

@@ -16,6 +16,31 @@ public class Localize : Service<Localize>
     string _currentLanguage;
     List<LocalizeComponent> _listComponent = new List<LocalizeComponent>();
 
+    /// <summary>
+    /// Reads the tables from tab separated text: a header line "Key" followed by the language
+    /// names, then a line per key with its text in each language. The first language is active.
+    /// </summary>
+    public void Init(string text)
+    {
+        _languageDict = new Dictionary<string, Dictionary<string, string>>();
+        string[] lines = text.Replace("\r", "").Split('\n');
+        _languageList = new List<string>(lines[0].Split('\t'));
+        _languageList.RemoveAt(0);
+        foreach (var language in _languageList)
+        {
+            _languageDict[language] = new Dictionary<string, string>();
+        }
+        for (int i = 1; i < lines.Length; ++i)
+        {
+            string[] cells = lines[i].Split('\t');
+            for (int j = 1; j < cells.Length && j <= _languageList.Count; ++j)
+            {
+                _languageDict[_languageList[j - 1]][cells[0]] = cells[j].Replace("\\n", "\n");
+            }
+        }
+        SwitchLanguage(_languageList[0]);
+    }
+
     public void SwitchLanguage(SystemLanguage language)
     {
         // The enum name is the table key, so SystemLanguage.English looks up "English"; table keys

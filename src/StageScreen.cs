@@ -1,4 +1,5 @@
 using UnityEngine;
+using UI;
 using UnityEngine.UI;
 
 public class StageScreen : UI.Screen

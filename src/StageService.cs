@@ -17,7 +17,7 @@ public class StageService : Service<StageService>
 	public void CreateStageData ()
 	{
 		var listMasterStage = DataService<MasterData>.Instance.GetAll<MasterStage> ();
-		DataService<MasterData>.Instance.DeleteList (listMasterStage.Select (item => item.Id).ToList (), () => {
+		DataService<MasterData>.Instance.DeleteList<MasterStage> (listMasterStage.Select (item => item.Id).ToList (), () => {
 			var targetScore = 5;
 			var inc = 1;
 

@@ -6,6 +6,7 @@
  */
 using System;
 using UnityEngine;
+using UI;
 using UnityEngine.UI;
 
 public class TestPanelElement : UI.Element

@@ -62,7 +62,7 @@ namespace UI
             {
                 if (AdManager.Instance.IsVideoAvailable())
                 {
-                    UIController.Instance.ShowPopup<UI.NotEnoughCoinPopup>(CarSelectController.Instance.Show);
+                    UIController.Instance.ShowPopup<NotEnoughCoinPopup>(CarSelectController.Instance.Show);
                 }
                 else
                 {
