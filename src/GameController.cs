@@ -11,12 +11,21 @@ public class GameController : GameControllerBase<GameController>
     protected override void OnStart()
     {
         RateService.Instance.InitLocalize();
+        AdManager.Instance.Init();
         InitUi();
 
         ButtonExt.OnClickAction = (type) =>
         {
             AudioManager.Instance.PlaySound("Click");
         };
+
+        GameEvent.Instance.Listen<EndGameData>("EndGame", data =>
+        {
+            if (data.IsWin)
+            {
+                RateService.Instance.OnWin(data.StageId);
+            }
+        });
     }
 
     private void InitUi()
