@@ -76,14 +76,14 @@ public static class Player
         var type = typeof(GameController).Assembly.GetTypes().FirstOrDefault(t => t.Name == parts[0]);
         var target = type == null ? null : Engine.All<MonoBehaviour>().Where(b => type.IsInstanceOfType(b) && b.isActiveAndEnabled)
             .Skip(words.Length > 1 ? int.Parse(words[1]) - 1 : 0).FirstOrDefault();
-        var method = type == null ? null : type.GetMethod(parts.Length > 1 ? parts[1] : "", Type.EmptyTypes);
+        var method = type == null ? null : type.GetMethods().FirstOrDefault(m => m.Name == parts.Last() && m.GetParameters().All(p => p.IsOptional));
         if (target == null || method == null)
         {
             Console.WriteLine("No button for " + words[0] + " on screen");
             return true;
         }
         var button = target.gameObject.AddComponent<ButtonExt>();
-        button.onClick.AddListener(() => method.Invoke(target, null));
+        button.onClick.AddListener(() => method.Invoke(target, method.GetParameters().Select(p => p.DefaultValue).ToArray()));
         button.OnPointerClick(new PointerEventData());
         UnityEngine.Object.Destroy(button);
         Engine.Run(0.5f);
