@@ -1,0 +1,73 @@
+using System.Linq;
+using UI;
+using UnityEngine;
+using Xunit;
+
+public class GameplayTests
+{
+    /// <summary>Plays stage 1 with no waves of its own, so each test lays out what the car meets.</summary>
+    static PlayScreen PlayStage1()
+    {
+        Start.Game();
+        UIController.Instance.SwitchScreenImmediate<PlayScreen>(StageService.Instance.GetStage(1));
+        WaveControl.Instance.playing = false;
+        return UIController.Instance.GetScreen<PlayScreen>();
+    }
+
+    static T Pooled<T>() where T : ObjectPool
+    {
+        return Engine.All<T>().First(o => !o.IsVisible);
+    }
+
+    [Fact]
+    public void DrivingIntoACoinAddsOneToTheScoreOnce()
+    {
+        var screen = PlayStage1();
+        var coin = Pooled<CoinControl>();
+        coin.StartWave(new Vector3(0, 0, 5));
+        Start.Until(() => !coin.IsVisible);
+        Engine.Run(1);
+        Assert.Equal("1/5", screen.scoreText.text);
+    }
+
+    [Fact]
+    public void DrivingIntoAnEnemyEndsTheGameLost()
+    {
+        PlayStage1();
+        var enemy = Pooled<EnemyControl>();
+        enemy.StartWave(new Vector3(0, 0, 10));
+        Start.Until(() => UIController.Instance.GetCurrentScreen() is EndGameScreen);
+        Assert.True(enemy.IsExplosion);
+        Assert.Equal(PlayState.End, PlayController.Instance.playState);
+        Engine.Run(1);
+        Assert.Equal("0/5", UIController.Instance.GetScreen<EndGameScreen>().txtScore.text);
+    }
+
+    [Fact]
+    public void SteeringMovesBetweenTheLanesAndStopsAtTheEdge()
+    {
+        PlayStage1();
+        var car = CarControl.Instance.transform;
+        Player.Do("drag 300");
+        Engine.Run(0.5f);
+        Assert.Equal(2.55f, car.position.x, 2);
+        Player.Do("drag 300");
+        Engine.Run(0.5f);
+        Assert.Equal(2.55f, car.position.x, 2);
+        Player.Do("drag -300");
+        Engine.Run(0.5f);
+        Assert.Equal(0, car.position.x, 2);
+    }
+
+    [Fact]
+    public void CoinsPastTheStopPositionAreHidden()
+    {
+        PlayStage1();
+        var coin = Pooled<CoinControl>();
+        coin.StartWave(new Vector3(2.55f, 0, GameConst.STOP_POSITION_Z + 2));
+        Engine.Step();
+        Assert.True(coin.IsVisible);
+        Start.Until(() => !coin.IsVisible);
+        Assert.Equal("0/5", UIController.Instance.GetScreen<PlayScreen>().scoreText.text);
+    }
+}
