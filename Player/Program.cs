@@ -23,7 +23,9 @@ public static class Player
     {
         Engine.Reset();
         Application.persistentDataPath = dataPath;
-        SceneManager.Register("Main", typeof(GameController), typeof(UIController), typeof(AudioManager), typeof(TestPanelElement));
+        SceneManager.Register("Main", typeof(GameController), typeof(UIController), typeof(AudioManager));
+        // The test panel lies on the UI canvas, which outlives the scene loads.
+        Prefabs.Fact<UIController>(ui => Prefabs.Make(typeof(TestPanelElement), ui.transform, 0));
         SceneManager.Register("Play", typeof(PlayController), typeof(WaveControl), typeof(CarControl), typeof(CarSelectController),
             typeof(CurvedControl), typeof(PatternLoop), typeof(SkyControl));
         Prefabs.Fact<AudioManager>(audio =>
@@ -64,7 +66,7 @@ public static class Player
         if (words[0] == "quit") return false;
         if (words[0] == "wait")
         {
-            Engine.Run(float.Parse(words[1]));
+            Run(float.Parse(words[1]));
             return true;
         }
         if (words[0] == "drag")
@@ -82,12 +84,27 @@ public static class Player
             Console.WriteLine("No button for " + words[0] + " on screen");
             return true;
         }
+        if (UIController.Instance != null && UIController.Instance.IsLocked)
+        {
+            Console.WriteLine("Input is locked");
+            return true;
+        }
         var button = target.gameObject.AddComponent<ButtonExt>();
         button.onClick.AddListener(() => method.Invoke(target, method.GetParameters().Select(p => p.DefaultValue).ToArray()));
         button.OnPointerClick(new PointerEventData());
         UnityEngine.Object.Destroy(button);
-        Engine.Run(0.5f);
+        Run(0.5f);
         return true;
+    }
+
+    /// <summary>Runs frames in real time, as a device does, so that the data thread keeps up.</summary>
+    static void Run(float seconds)
+    {
+        for (float t = 0; t < seconds; t += Engine.FrameTime)
+        {
+            Engine.Step();
+            System.Threading.Thread.Sleep((int)(Engine.FrameTime * 1000));
+        }
     }
 
     static void Drag(float dx)
@@ -121,7 +138,7 @@ public static class Player
     {
         Setup(args.Length > 0 ? args[0] : Path.Combine(AppContext.BaseDirectory, "data"));
         Engine.RunUntil(() => UIController.Instance != null && UIController.Instance.GetCurrentScreen() is UI.HomeScreen, 10);
-        Engine.Run(0.5f);
+        Run(0.5f);
         Console.WriteLine(Show());
         string line;
         while ((line = Console.ReadLine()) != null && Do(line))

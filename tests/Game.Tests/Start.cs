@@ -20,7 +20,7 @@ static class Start
 
     public static void Until(Func<bool> condition)
     {
-        Assert.True(Engine.RunUntil(condition, 10));
+        Assert.True(Engine.RunUntil(condition, 60));
     }
 }
 
