@@ -41,22 +41,8 @@ public class DataBatch
     }
 }
 
-public class DataService<T> where T : DataService<T>, new()
+public class DataService<T> : Service<T> where T : DataService<T>, new()
 {
-    static T instance;
-
-    public static T Instance
-    {
-        get
-        {
-            if (instance == null)
-            {
-                instance = new T();
-            }
-            return instance;
-        }
-    }
-
     readonly Dictionary<string, Type> models = new Dictionary<string, Type>();
     readonly ThreadSafeQueue<Func<Action>> jobs = new ThreadSafeQueue<Func<Action>>();
     readonly object locker = new object();
