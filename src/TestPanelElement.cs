@@ -68,7 +68,7 @@ public class TestPanelElement : UI.Element
         UIController.Instance.FadeOutFadeIn(() =>
         {
             UIController.Instance.SwitchScreenImmediate<HomeScreen>();
-            GameController.Instance.LoadScene("Home");
+            GameController.Instance.LoadScene("Play", () => CarControl.Instance.LoadCar());
         });
     }
 }

@@ -31,6 +31,19 @@ public class ControllerTests
     }
 
     [Fact]
+    public void TheTestPanelsWinGoesHomeAndDropsTheStage()
+    {
+        Start.Game();
+        foreach (var command in new[] { "HomeScreen.Play", "StageIcon.OnClick 1", "TestPanelElement.OnOff", "TestButton.OnClick 1", "wait 2" })
+        {
+            Player.Do(command);
+        }
+        Assert.Contains("popup RatePopup", Player.Show());
+        Player.Do("wait 8");
+        Assert.IsType<UI.HomeScreen>(UIController.Instance.GetCurrentScreen());
+    }
+
+    [Fact]
     public void PlayVideoSucceedsWhenTheVideoFinishesAndIsNotAvailableBeforeTheSdkStarts()
     {
         Engine.Reset();
