@@ -5,11 +5,11 @@ using Xunit;
 
 public class GameplayTests
 {
-    /// <summary>Plays stage 1 with no waves of its own, so each test lays out what the car meets.</summary>
-    static PlayScreen PlayStage1()
+    /// <summary>Plays a stage with no waves of its own, so each test lays out what the car meets.</summary>
+    static PlayScreen PlayStage(int id = 1)
     {
         Start.Game();
-        UIController.Instance.SwitchScreenImmediate<PlayScreen>(StageService.Instance.GetStage(1));
+        UIController.Instance.SwitchScreenImmediate<PlayScreen>(StageService.Instance.GetStage(id));
         WaveControl.Instance.playing = false;
         return UIController.Instance.GetScreen<PlayScreen>();
     }
@@ -22,7 +22,7 @@ public class GameplayTests
     [Fact]
     public void DrivingIntoACoinAddsOneToTheScoreOnce()
     {
-        var screen = PlayStage1();
+        var screen = PlayStage();
         var coin = Pooled<CoinControl>();
         coin.StartWave(new Vector3(0, 0, 5));
         Start.Until(() => !coin.IsVisible);
@@ -31,9 +31,28 @@ public class GameplayTests
     }
 
     [Fact]
+    public void TheFifthCoinSpeedsUpAndReachingTheTargetWinsTheStage()
+    {
+        var screen = PlayStage(2);
+        for (int i = 1; i <= 5; i++)
+        {
+            Pooled<CoinControl>().StartWave(new Vector3(0, 0, 5 * i));
+        }
+        Start.Until(() => screen.speedUp.text == "SPEED UP");
+        Start.Until(() => CarControl.Instance.Speed == 25);
+
+        Pooled<CoinControl>().StartWave(new Vector3(0, 0, 5));
+        Start.Until(() => UIController.Instance.GetCurrentScreen() is EndGameScreen);
+        Engine.Run(1);
+        Assert.Equal("6/6", UIController.Instance.GetScreen<EndGameScreen>().txtScore.text);
+        Assert.Equal(506, UserDataService.Instance.GetUserInfo().Coin);
+        Assert.True(StageService.Instance.IsCompleted(2));
+    }
+
+    [Fact]
     public void DrivingIntoAnEnemyEndsTheGameLost()
     {
-        PlayStage1();
+        PlayStage();
         var enemy = Pooled<EnemyControl>();
         enemy.StartWave(new Vector3(0, 0, 10));
         Start.Until(() => UIController.Instance.GetCurrentScreen() is EndGameScreen);
@@ -46,7 +65,7 @@ public class GameplayTests
     [Fact]
     public void SteeringMovesBetweenTheLanesAndStopsAtTheEdge()
     {
-        PlayStage1();
+        PlayStage();
         var car = CarControl.Instance.transform;
         Player.Do("drag 300");
         Engine.Run(0.5f);
@@ -62,7 +81,7 @@ public class GameplayTests
     [Fact]
     public void CoinsPastTheStopPositionAreHidden()
     {
-        PlayStage1();
+        PlayStage();
         var coin = Pooled<CoinControl>();
         coin.StartWave(new Vector3(2.55f, 0, GameConst.STOP_POSITION_Z + 2));
         Engine.Step();

@@ -27,6 +27,47 @@ public class UITests
     }
 
     [Fact]
+    public void TheStageListShowsWonNextAndLockedStagesAndOpensOnlyTheFirstTwo()
+    {
+        Start.Game();
+        bool won = false;
+        UserDataService.Instance.ProcessEndGame(StageService.Instance.GetStage(1), 5, data => won = true);
+        Start.Until(() => won);
+        var icons = UIController.Instance.GetScreen<StageScreen>().listIcon.Elements.Take(3).Cast<StageIcon>().ToArray();
+        // The placeholder icons' switchers get the three states a real icon prefab holds.
+        foreach (var icon in icons)
+        {
+            foreach (var state in new[] { "Completed", "Next", "Lock" })
+            {
+                new GameObject(state).transform.SetParent(icon.switcher.transform);
+            }
+        }
+        Player.Do("HomeScreen.Play");
+        Start.Until(() => UIController.Instance.GetCurrentScreen() is StageScreen);
+        Assert.Equal(new[] { "Completed 1", "Next 2", "Lock " }, icons.Select(icon =>
+            icon.switcher.transform.Cast<Transform>().Single(child => child.gameObject.activeSelf).name + " " + icon.txtNumber.text));
+
+        Player.Do("StageIcon.OnClick 3");
+        Engine.Run(1);
+        Assert.IsType<StageScreen>(UIController.Instance.GetCurrentScreen());
+        Player.Do("StageIcon.OnClick 2");
+        Start.Until(() => UIController.Instance.GetCurrentScreen() is PlayScreen);
+        Assert.Equal("0/6", UIController.Instance.GetScreen<PlayScreen>().scoreText.text);
+    }
+
+    [Fact]
+    public void TheHomeVideoGivesFourHundredCoinsAndShowsThem()
+    {
+        Start.Game();
+        Player.Do("VideoIconElement.PlayVideo");
+        Player.Do("VideoRewardPopup.WatchVideo");
+        Player.Do("wait 1");
+        var screen = Player.Show();
+        Assert.Contains("element CoinElement: 900", screen);
+        Assert.Contains("popup IncreaseCoinPopup: + 400", screen);
+    }
+
+    [Fact]
     public void APopupsOnCloseRunsAfterItCloses()
     {
         Start.Game();
