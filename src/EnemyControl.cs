@@ -126,6 +126,7 @@ public class EnemyControl : ObjectPool
 
     private void Shoot()
     {
+        if (explosion) return;
         var explosionPosition = transform.position + explosionPositions[Random.Range(0, explosionPositions.Length)];
         Explosion(explosionPosition);
 

@@ -71,7 +71,7 @@ public class GameController : GameControllerBase<GameController>
     private void CopyDb(string fromName, string toName)
     {
         var toPath = Path.Combine(Application.persistentDataPath, toName);
-        var www = new WWW("jar:file://" + Application.dataPath + "!/assets/" + fromName);
+        using var www = new WWW("jar:file://" + Application.dataPath + "!/assets/" + fromName);
 
         while (!www.isDone)
         {

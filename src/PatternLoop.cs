@@ -32,7 +32,7 @@ public class PatternLoop : MonoReference<PatternLoop>
 
         if (speed > 0)
         {
-            for (int i = 0; i < patternCount; i++)
+            for (int i = patternCount - 1; i >= 0; i--)
             {
                 var id = patternArray[i];
                 id.transform.Translate(0, 0, -speed * Time.deltaTime);

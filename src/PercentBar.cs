@@ -17,7 +17,7 @@ public class PercentBar : MonoBehaviour
     void Awake()
     {
         rect = GetComponent<RectTransform>();
-        speed = rect.sizeDelta.x / TimeToFillFull;
+        speed = 1f / TimeToFillFull;
     }
 
     void Update()

@@ -248,7 +248,7 @@ namespace UnityEngine
         }
     }
 
-    public class WWW
+    public class WWW : IDisposable
     {
         public bool isDone { get; private set; }
         public byte[] bytes { get; private set; }
@@ -276,6 +276,11 @@ namespace UnityEngine
                 bytes = new byte[0];
             }
             isDone = true;
+        }
+
+        public void Dispose()
+        {
+            bytes = null;
         }
     }
 

@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Reflection;
 using UI;
 using UnityEngine;
 using Xunit;
@@ -26,8 +27,24 @@ public class GameplayTests
         var coin = Pooled<CoinControl>();
         coin.StartWave(new Vector3(0, 0, 5));
         Start.Until(() => !coin.IsVisible);
+        Engine.Run(0.3f);
+        Assert.Equal("10%", screen.percentBar.txtPercent.text);
         Engine.Run(1);
         Assert.Equal("1/5", screen.scoreText.text);
+        Assert.Equal("20%", screen.percentBar.txtPercent.text);
+    }
+
+    [Fact]
+    public void TheRoadPiecesStayOnePatternLengthApart()
+    {
+        PlayStage();
+        var loop = PatternLoop.Instance;
+        Engine.Run(3);
+        var pieces = (GameObject[])typeof(PatternLoop).GetField("patternArray", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(loop);
+        for (int i = 1; i < pieces.Length; i++)
+        {
+            Assert.Equal(loop.patternLength, pieces[i].transform.position.z - pieces[i - 1].transform.position.z, 2);
+        }
     }
 
     [Fact]
