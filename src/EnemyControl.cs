@@ -87,6 +87,7 @@ public class EnemyControl : ObjectPool
         explosion = false;
         transform.position = new Vector3(1000, 0, 0);
         boxCollider.enabled = false;
+        StopAllCoroutines();
     }
 
     void Update()
@@ -126,7 +127,6 @@ public class EnemyControl : ObjectPool
 
     private void Shoot()
     {
-        if (explosion) return;
         var explosionPosition = transform.position + explosionPositions[Random.Range(0, explosionPositions.Length)];
         Explosion(explosionPosition);
 
