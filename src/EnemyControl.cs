@@ -61,13 +61,13 @@ public class EnemyControl : ObjectPool
         {
             if (list[i].GetComponent<EnemyControl>() != null)
             {
-                var px = list[i].transform.position;
-                var mx = transform.position;
+                var otherPosition = list[i].transform.position;
+                var position = transform.position;
 
-                if (Mathf.Abs(mx.x - px.x) < 0.1f)
+                if (Mathf.Abs(position.x - otherPosition.x) < 0.1f)
                 {
-                    var pz = mx.z - px.z;
-                    if (pz < 50) return true;
+                    var distance = position.z - otherPosition.z;
+                    if (distance < 50) return true;
                 }
             }
         }
@@ -94,13 +94,13 @@ public class EnemyControl : ObjectPool
     {
         if (IsVisible)
         {
-            var burectionSpeed = 1f;
+            var speedMultiplier = 1f;
             if (isLucky)
             {
-                burectionSpeed = 5f;
+                speedMultiplier = 5f;
             }
 
-            var vz = IsExplosion ? -CarControl.Instance.Speed : speed * burectionSpeed - CarControl.Instance.Speed;
+            var vz = IsExplosion ? -CarControl.Instance.Speed : speed * speedMultiplier - CarControl.Instance.Speed;
             transform.Translate(0, 0, vz * Time.deltaTime * PlayController.Instance.timeScale);
 
             if (transform.position.z < GameConst.STOP_POSITION_Z)

@@ -17,10 +17,10 @@ public class PatternLoop : MonoReference<PatternLoop>
         var prefab = patternPrefabs[RandomHelper.RandInt(patternPrefabs.Length)];
         for (int i = 0; i < patternCount; i++)
         {
-            var id = CommonUtil.AddChild(prefab, null);
-            id.transform.position = pos;
+            var pattern = CommonUtil.AddChild(prefab, null);
+            pattern.transform.position = pos;
 
-            patternArray[i] = id;
+            patternArray[i] = pattern;
 
             pos.z += patternLength;
         }
@@ -34,12 +34,12 @@ public class PatternLoop : MonoReference<PatternLoop>
         {
             for (int i = patternCount - 1; i >= 0; i--)
             {
-                var id = patternArray[i];
-                id.transform.Translate(0, 0, -speed * Time.deltaTime);
+                var pattern = patternArray[i];
+                pattern.transform.Translate(0, 0, -speed * Time.deltaTime);
 
                 if (i == 0)
                 {
-                    if (id.transform.position.z < -patternLength)
+                    if (pattern.transform.position.z < -patternLength)
                     {
                         Swap();
                     }

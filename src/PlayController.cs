@@ -182,10 +182,10 @@ public class PlayController : MonoReference<PlayController>
     {
         if (RocketCount > 0)
         {
-            var id = listPoolRocket.FindOne();
-            if (id != null)
+            var rocket = listPoolRocket.FindOne();
+            if (rocket != null)
             {
-                id.Shoot();
+                rocket.Shoot();
 
                 RocketCount--;
                 playScreen.rocketButton.SetActive(false);

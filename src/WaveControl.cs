@@ -112,13 +112,13 @@ public class WaveControl : MonoReference<WaveControl>
 		listObject.AddRange (listNewObject);
 	}
 
-	private void Reshuffle (float[] obje)
+	private void Reshuffle (float[] values)
 	{
-		for (int t = 0; t < obje.Length; t++) {
-			var tmp = obje [t];
-			var r = UnityEngine.Random.Range (t, obje.Length);
-			obje [t] = obje [r];
-			obje [r] = tmp;
+		for (int t = 0; t < values.Length; t++) {
+			var tmp = values [t];
+			var r = UnityEngine.Random.Range (t, values.Length);
+			values [t] = values [r];
+			values [r] = tmp;
 		}
 	}
 	
