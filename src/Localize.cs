@@ -45,8 +45,7 @@ public class Localize : Service<Localize>
     {
         // The enum name is the table key, so SystemLanguage.English looks up "English"; table keys
         // must therefore match SystemLanguage names.
-        string l = language.ToString();
-        SwitchLanguage(l);
+        SwitchLanguage(language.ToString());
     }
 
     void SwitchLanguage(string language)

@@ -162,11 +162,6 @@ public class PlayController : MonoReference<PlayController>
                 {
                     UIController.Instance.SwitchScreenImmediate<UI.EndGameScreen>(score, targetScore);
                 });
-
-                if (data.IsCompleted)
-                {
-                    var id = int.Parse(data.StageId);
-                }
             });
 
             var isWin = score >= targetScore;

@@ -31,7 +31,6 @@ public class RocketControl : ObjectPool
             rocket.transform.Rotate(0, 0, 360 * 1.5f * Time.deltaTime);
 
             var spd = 1.3f * CarControl.Instance.Speed;
-            var vz = spd - CarControl.Instance.Speed;
             transform.Translate(0, 0, spd * Time.deltaTime);
 
             if (transform.position.z > 100)
