@@ -119,7 +119,7 @@ public class EnemyControl : ObjectPool
                 break;
 
             case GameConst.TAG_ROCKET:
-                AudioManager.Instance.PlaySound("Hit");
+                AudioManager.Instance.PlaySound(SoundDefine.Hit);
                 Shoot();
                 break;
         }

@@ -16,7 +16,7 @@ public class GameController : GameControllerBase<GameController>
 
         ButtonExt.OnClickAction = (type) =>
         {
-            AudioManager.Instance.PlaySound("Click");
+            AudioManager.Instance.PlaySound(SoundDefine.Click);
         };
 
         GameEvent.Instance.Listen<EndGameData>("EndGame", data =>

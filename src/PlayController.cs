@@ -82,7 +82,7 @@ public class PlayController : MonoReference<PlayController>
 
     private void PlayMusic()
     {
-        AudioManager.Instance.PlayMusic("Play");
+        AudioManager.Instance.PlayMusic(MusicDefine.Play);
     }
 
     public void AddScore(int plus)

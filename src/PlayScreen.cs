@@ -43,7 +43,7 @@ public class PlayScreen : UI.Screen
 
 	public void ShootOnClick ()
 	{
-		AudioManager.Instance.PlaySound ("Shoot");
+		AudioManager.Instance.PlaySound (SoundDefine.Shoot);
 		MonoReference<PlayController>.Instance.Shoot ();
 	}
 

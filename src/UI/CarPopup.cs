@@ -75,7 +75,7 @@ namespace UI
                 {
                     CarService.Instance.BuyCar(car, () =>
                     {
-                        AudioManager.Instance.PlaySound("ChangeCoin");
+                        AudioManager.Instance.PlaySound(SoundDefine.ChangeCoin);
                         Select();
                     }, () =>
                     {

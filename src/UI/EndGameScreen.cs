@@ -20,7 +20,7 @@ namespace UI
 
             if (isWin)
             {
-                AudioManager.Instance.PlaySound("Win");
+                AudioManager.Instance.PlaySound(SoundDefine.Win);
             }
 
             objHome.SetActive(false);

@@ -24,7 +24,7 @@ namespace UI
 
         private void PlayMusic()
         {
-            AudioManager.Instance.PlayMusic("Home");
+            AudioManager.Instance.PlayMusic(MusicDefine.Home);
         }
 
         public void Play()
